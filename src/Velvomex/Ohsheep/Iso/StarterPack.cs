@@ -124,11 +124,11 @@ namespace Velvomex.Ohsheep.Iso {
 				// is still ahead of now.
 				TimeSpan notification1 = starterPackCreatedTime1 - DateTime.Now;
 				TimeSpan notification2 = starterPackCreatedTime2 - DateTime.Now;
-				if (notification1.Minutes > 0) {
-					GameController.SharedInstance.localNotificationController.CreateStarterPackNotification (10, notification1.Minutes, Language.Instance.GetText(LanguageConstants.StarterPackLocalNotification1),Language.Instance.GetText(LanguageConstants.StarterPackTitleLocalNotification1));
+				if ((int)notification1.TotalMinutes > 0) {
+					GameController.SharedInstance.localNotificationController.CreateStarterPackNotification (10, (int)notification1.TotalMinutes, Language.Instance.GetText(LanguageConstants.StarterPackLocalNotification1),Language.Instance.GetText(LanguageConstants.StarterPackTitleLocalNotification1));
 				}
-				if (notification2.Minutes > 0) {
-					GameController.SharedInstance.localNotificationController.CreateStarterPackNotification (11, notification2.Minutes, Language.Instance.GetText(LanguageConstants.StarterPackLocalNotification2),Language.Instance.GetText(LanguageConstants.StarterPackTitleLocalNotification2));
+				if ((int)notification2.TotalMinutes > 0) {
+					GameController.SharedInstance.localNotificationController.CreateStarterPackNotification (11, (int)notification2.TotalMinutes, Language.Instance.GetText(LanguageConstants.StarterPackLocalNotification2),Language.Instance.GetText(LanguageConstants.StarterPackTitleLocalNotification2));
 				}
 			}
 		}
@@ -280,7 +280,7 @@ namespace Velvomex.Ohsheep.Iso {
 					DatabaseManager.SetTime ("SPStartTime",staterPackTime);
 
 					isStarterPackRunning = true;
-					starterPackDuration = (staterPackTime - DateTime.Now).Seconds;
+					starterPackDuration = (staterPackTime - DateTime.Now).TotalSeconds;
                          
 					// Runs Initialize again so the times just saved are read back and the counter
 					// event is raised.

@@ -21,6 +21,8 @@ namespace Velvomex.Ohsheep.Tutorial
         public Transform houseBuildingLevel0;
         public GameObject house1Blocker;
 
+        public TutorialFlockingController tutorialFlockingController;
+
         #endregion references
     }
 }

@@ -1,0 +1,8 @@
+namespace Velvomex.Ohsheep.Events
+{
+    public enum StarterPackEvent
+    {
+        StartCounter,
+        StarterPackUnInitialize
+    }
+}

@@ -1,0 +1,12 @@
+namespace Velvomex.Ohsheep.Views
+{
+    using Tutorial;
+
+    public class TutorialBubbleCharacterController : TutorialBubblePartController
+    {
+        public void UpdateCharacter(TutorialState state)
+        {
+            ShowState(state);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Velvomex.Ohsheep.Views
+{
+    using Tutorial;
+
+    public class TutorialBubbleModelController : TutorialBubblePartController
+    {
+        public void UpdateModel(TutorialState state)
+        {
+            ShowState(state);
+        }
+    }
+}
