@@ -16,7 +16,9 @@ namespace Tests
         public void AnIdlePlayerGetsRemindersAndEachTapLeadsWhereItSays()
         {
             Scene scene = Play.AfterTutorial();
-            string screen = scene.Run("wait 70", "show");
+            Assert.Contains("BigHand", scene.Run("wait 60", "show"));
+            string screen = scene.Run("wait 10", "show");
+            Assert.DoesNotContain("BigHand", screen);
             Assert.Contains("ResearchNotification", screen);
             Assert.Contains("HatcheryFillNotification", screen);
             screen = scene.Run("wait 65", "show");
