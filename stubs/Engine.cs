@@ -24,7 +24,7 @@ namespace UnityEngine
         {
             GameObject gameObject = obj as GameObject;
             if (gameObject == null) return;
-            if (gameObject.activeInHierarchy) Engine.Activate(gameObject, false);
+            gameObject.SetActive(false);
             gameObject.transform.SetParent(null);
             Engine.Remove(gameObject);
         }
