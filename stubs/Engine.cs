@@ -149,6 +149,11 @@ namespace UnityEngine
             invokes.Add(new KeyValuePair<string, double>(methodName, Engine.now + time));
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            invokes.RemoveAll(invoke => invoke.Key == methodName);
+        }
+
         internal void StopAllCoroutines()
         {
             foreach (Coroutine coroutine in coroutines) coroutine.done = true;

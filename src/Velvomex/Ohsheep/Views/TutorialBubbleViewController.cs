@@ -267,12 +267,13 @@ namespace Velvomex.Ohsheep.Views
 
 
         /// <summary>
-        /// Hides everything ShowCharacterSpeechBubble showed, including the blocker view and the
-        /// monitor animation.
+        /// Hides everything ShowCharacterSpeechBubble showed, including the blocker view, the
+        /// monitor animation and any text still being typed.
         /// </summary>
         public void HideCharacterSpeechBubble()
         {
             StopRobotMonitorAnimation();
+            if (textTypingCoroutine != null) StopCoroutine(textTypingCoroutine);
 
             characterBubbleContainer.gameObject.SetActive(false);
             bigButtonObject.SetActive(false);
@@ -321,7 +322,9 @@ namespace Velvomex.Ohsheep.Views
         {
             ShowBigHand();
             // HideBigHand is called by name through Invoke, so renaming it stops this call from
-            // working.
+            // working. A pending hide from an earlier notification is cancelled first, so the hand
+            // stays five seconds after the latest one.
+            CancelInvoke("HideBigHand");
             Invoke("HideBigHand", 5.0f);
         }
 
