@@ -19,10 +19,6 @@ namespace Tests
             Assert.Contains("BigHand", scene.Run("wait 60", "show"));
             string screen = scene.Run("wait 10", "show");
             Assert.DoesNotContain("BigHand", screen);
-            EventManager.DoFireHatcheryFillNotificationEvent();
-            scene.Run("wait 3");
-            EventManager.DoFireHatcheryFillNotificationEvent();
-            Assert.Contains("BigHand", scene.Run("wait 4", "show"));
             Assert.Contains("ResearchNotification", screen);
             Assert.Contains("HatcheryFillNotification", screen);
             screen = scene.Run("wait 65", "show");

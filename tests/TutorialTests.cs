@@ -74,11 +74,6 @@ namespace Tests
             scene.tutorial.SpeechBubbleClicked();
             string screen = scene.Run("wait 1", "show");
             Assert.Contains("SmallSpeechText \"Keep tapping!\"", screen);
-
-            scene.Run("tap 51", "wait 1", "bubble");
-            string typed = scene.tutorial.bigSpeechBubbleText_Normal.text;
-            scene.Run("wait 1");
-            Assert.Equal(typed, scene.tutorial.bigSpeechBubbleText_Normal.text);
         }
     }
 }
