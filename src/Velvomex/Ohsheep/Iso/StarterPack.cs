@@ -22,11 +22,11 @@ namespace Velvomex.Ohsheep.Iso {
 
 		private double starterPackDuration;
 
-		private DateTime staterPackTime;
+		private DateTime starterPackEndTime;
 		private bool notificationShowedTime;
 
-		private DateTime starterPackCreatedTime1;
-		private DateTime starterPackCreatedTime2;
+		private DateTime firstNotificationTime;
+		private DateTime secondNotificationTime;
 		private int SavedTime;
 
 		
@@ -91,21 +91,19 @@ namespace Velvomex.Ohsheep.Iso {
 			serverData = Configs.StarterPackData;
 
 			isStarterPackRunning = DatabaseManager.GetBool ("IsStarterPackRunning",false);
-			starterPackCreatedTime1 = DatabaseManager.GetTime ("SPNotification",DateTime.Now);
-			starterPackCreatedTime2 = DatabaseManager.GetTime ("SPNotification1",DateTime.Now);
+			firstNotificationTime = DatabaseManager.GetTime ("SPNotification",DateTime.Now);
+			secondNotificationTime = DatabaseManager.GetTime ("SPNotification1",DateTime.Now);
 			// SPInitialTime holds the offer length in minutes, capped at 1440; 0 means no offer
 			// was ever created.
 			SavedTime = DatabaseManager.GetInt ("SPInitialTime",0);
 			if (isStarterPackRunning) {
 
-				staterPackTime = DatabaseManager.GetTime ("SPStartTime",DateTime.Now);
+				starterPackEndTime = DatabaseManager.GetTime ("SPStartTime",DateTime.Now);
 				isStarterPackClaimed = DatabaseManager.GetBool ("IsStarterPackClaimed",false);
 				serverDataArray = Utility.CustomStringtoDictionary (serverData);
-				bool tempGooo = GetServerData ();
-
 				// A saved run keeps going even when the remote terms no longer parse. The reward
 				// fields then keep their previous values.
-				if (tempGooo || SavedTime != 0) {
+				if (GetServerData () || SavedTime != 0) {
 					TriggerStarterPack ();
 					// The offer view sets this flag when it first opens, so after a restart the
 					// HUD counter is raised again only once the offer has been seen.
@@ -122,8 +120,8 @@ namespace Velvomex.Ohsheep.Iso {
 			if (isStarterPackRunning) {
 				// Reminder ids 10 and 11 keep the two apart. Each is scheduled only while its time
 				// is still ahead of now.
-				TimeSpan notification1 = starterPackCreatedTime1 - DateTime.Now;
-				TimeSpan notification2 = starterPackCreatedTime2 - DateTime.Now;
+				TimeSpan notification1 = firstNotificationTime - DateTime.Now;
+				TimeSpan notification2 = secondNotificationTime - DateTime.Now;
 				if ((int)notification1.TotalMinutes > 0) {
 					GameController.SharedInstance.localNotificationController.CreateStarterPackNotification (10, (int)notification1.TotalMinutes, Language.Instance.GetText(LanguageConstants.StarterPackLocalNotification1),Language.Instance.GetText(LanguageConstants.StarterPackTitleLocalNotification1));
 				}
@@ -144,17 +142,17 @@ namespace Velvomex.Ohsheep.Iso {
 		}
 
 		public double starterPackTimer() {
-			if (DateTime.Now >= staterPackTime) {
+			if (DateTime.Now >= starterPackEndTime) {
 				starterPackDuration = 0;
 				UnInitializeStarterPack ();//Stoping Timer and Other Stuff
 				return 0;
 			} else {
-				starterPackDuration = (staterPackTime - DateTime.Now).TotalSeconds;
+				starterPackDuration = (starterPackEndTime - DateTime.Now).TotalSeconds;
 				// For example, with SavedTime 60 and 5000 s left, 5000 exceeds 3600, so the end
 				// time is pulled back to now plus 60 minutes.
 				if (starterPackDuration > SavedTime * 60) {// in case somebody saves time above 24 Hours or in any case time somehow changes
-					staterPackTime = DateTime.Now.AddMinutes (SavedTime);
-					DatabaseManager.SetTime ("SPStartTime",staterPackTime);
+					starterPackEndTime = DateTime.Now.AddMinutes (SavedTime);
+					DatabaseManager.SetTime ("SPStartTime",starterPackEndTime);
 				}
 				return starterPackDuration;
 			}
@@ -185,7 +183,7 @@ namespace Velvomex.Ohsheep.Iso {
 			GameController.SharedInstance.viewController.rewardViewController.AnimateReward(goldenWoolAmount, RewardType.GoldenWool);
 			// The dog is granted between the two reward animations. State is cleared only after
 			// every grant.
-			purchasaDog ();
+			purchaseDog ();
 			// CashAmount is in millions, so 5 grants 5,000,000. Values above 2147 overflow int
 			// here.
 			GameController.SharedInstance.viewController.rewardViewController.AnimateReward(cashAmount * 1000000, RewardType.Cash);
@@ -199,7 +197,6 @@ namespace Velvomex.Ohsheep.Iso {
 		/// </summary>
 		public int PurchasableDogId() {
 			DogHouseController dogHouse = GameController.SharedInstance.dogHouseController;
-			bool found = false;
 			int i = dogID;
 
 			if(dogHouse.SelectedDog == dogID || dogHouse.IsDogAtIndexBeenPurchased(dogID)){
@@ -212,7 +209,6 @@ namespace Velvomex.Ohsheep.Iso {
 					}
 					if(!dogHouse.IsDogAtIndexBeenPurchased(tempI)) {
 						i = tempI;
-						found = true;
 						break;
 					}
 
@@ -226,9 +222,7 @@ namespace Velvomex.Ohsheep.Iso {
 			return i;
 		}
 
-		public void purchasaDog() {
-			DogHouseController dogHouse = GameController.SharedInstance.dogHouseController;
-			bool found = false;
+		public void purchaseDog() {
 			var newDogID = PurchasableDogId ();
 
 			// Both branches buy and equip the dog. The else branch also stores the substitute id,
@@ -248,10 +242,7 @@ namespace Velvomex.Ohsheep.Iso {
 		//===================================Setup Functions Starts=============================//
 		public void CreateStarterPack(){
 			serverDataArray = Utility.CustomStringtoDictionary (serverData);
-			bool tempGooo = GetServerData ();
-
-
-			if (tempGooo) {
+			if (GetServerData ()) {
 				// The running flag is stored before the duration check. An invalid duration then
 				// clears it at once through UnInitializeStarterPack.
 				DatabaseManager.SetBool ("IsStarterPackRunning", true);
@@ -276,11 +267,11 @@ namespace Velvomex.Ohsheep.Iso {
 
 					DatabaseManager.SetTime ("SPNotification", DateTime.Now.AddMinutes (notificationTime1));
 					DatabaseManager.SetTime ("SPNotification1", DateTime.Now.AddMinutes (notificationTime2));
-					staterPackTime = DateTime.Now.AddMinutes (SPDuration);
-					DatabaseManager.SetTime ("SPStartTime",staterPackTime);
+					starterPackEndTime = DateTime.Now.AddMinutes (SPDuration);
+					DatabaseManager.SetTime ("SPStartTime",starterPackEndTime);
 
 					isStarterPackRunning = true;
-					starterPackDuration = (staterPackTime - DateTime.Now).TotalSeconds;
+					starterPackDuration = (starterPackEndTime - DateTime.Now).TotalSeconds;
                          
 					// Runs Initialize again so the times just saved are read back and the counter
 					// event is raised.
