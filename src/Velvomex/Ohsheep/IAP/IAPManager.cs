@@ -14,7 +14,7 @@ namespace Velvomex.Ohsheep.IAP
         public static IAPManager Instance;
 
         private const int ProductCount = 24;
-        private const int StarterPackProduct = 24;
+        public const int StarterPackProduct = 24;
         private IStoreController storeController;
 
         private void Awake()

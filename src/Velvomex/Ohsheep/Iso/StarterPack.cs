@@ -7,6 +7,7 @@ using Velvomex.Ohsheep.Analytic;
 using System.Collections.Generic;
 using System;
 using Velvomex.Ohsheep.Database;
+using Velvomex.Ohsheep.IAP;
 
 
 namespace Velvomex.Ohsheep.Iso {
@@ -170,7 +171,7 @@ namespace Velvomex.Ohsheep.Iso {
 		}
 
 		public void GiveReward() {
-			EventManager.DoBuyProduct (24);//Give Rewards
+			EventManager.DoBuyProduct (IAPManager.StarterPackProduct);//Give Rewards
 
 			#region Analytic
 			AnalyticsController.SendUIStarterPackBuyAnalytics ();
