@@ -30,15 +30,15 @@ namespace Velvomex.Ohsheep.Tutorial
         /// Counts reminders sent after the first interval; once it passes 5, the timed reminders
         /// stop.
         /// </summary>
-        private int keepMakingChickenNotificationCount = 1;
+        private int keepMakingSheepNotificationCount = 1;
         /// <summary>
         /// The reminder interval moves one way only: 30 s, then 60 s after a house-full warning,
         /// then 180 s after a tap.
         /// </summary>
-        private float keepMakingChickenNotificationTime = 30f;
-        private float keepMakingChickenNotificationTime1 = 30f;
-        private float keepMakingChickenNotificationTime2 = 60f;
-        private float keepMakingChickenNotificationTime3 = 180f;
+        private float keepMakingSheepNotificationTime = 30f;
+        private float keepMakingSheepNotificationTime1 = 30f;
+        private float keepMakingSheepNotificationTime2 = 60f;
+        private float keepMakingSheepNotificationTime3 = 180f;
         private float NotificationDelayTime = 60f;
         private int defaultShippingDepotMenuShowCount = 3;
         public bool shownHouseFullWarning = false;
@@ -73,11 +73,11 @@ namespace Velvomex.Ohsheep.Tutorial
             // Players who have finished the house tutorial start on the 60 s interval.
             if (!DatabaseManager.GetBool("HouseTutorialCompletedKey", false))
             {
-                keepMakingChickenNotificationTime = keepMakingChickenNotificationTime1;
+                keepMakingSheepNotificationTime = keepMakingSheepNotificationTime1;
             }
             else
             {
-                keepMakingChickenNotificationTime = keepMakingChickenNotificationTime2;
+                keepMakingSheepNotificationTime = keepMakingSheepNotificationTime2;
             }
 
             if (gameController.IsTutorialMode)
@@ -123,9 +123,9 @@ namespace Velvomex.Ohsheep.Tutorial
             lastTapTime = Time.time;
 
             // Only a tap made while on the 60 s interval moves to the 180 s interval.
-            if (keepMakingChickenNotificationTime == keepMakingChickenNotificationTime2)
+            if (keepMakingSheepNotificationTime == keepMakingSheepNotificationTime2)
             {
-                keepMakingChickenNotificationTime = keepMakingChickenNotificationTime3;
+                keepMakingSheepNotificationTime = keepMakingSheepNotificationTime3;
             }
 
             // Tapping removes any hatchery fill notification still on show.
@@ -162,12 +162,12 @@ namespace Velvomex.Ohsheep.Tutorial
 
         public void HouseWarningClosed()
         {
-            gameController.viewController.hudPanelViewController.tabViewController.OpenSubTab(HudView.BuildView, HUDTabButtons.Build, (object)((int)BuildViews.House));
+            gameController.viewController.hudPanelViewController.tabViewController.OpenSubTab(HudView.BuildView, HUDTabButtons.Build, (int)BuildViews.House);
         }
 
         public void ShippingWarningClosed()
         {
-            gameController.viewController.hudPanelViewController.tabViewController.OpenSubTab(HudView.BuildView, HUDTabButtons.Build, (object)((int)BuildViews.Shipping));
+            gameController.viewController.hudPanelViewController.tabViewController.OpenSubTab(HudView.BuildView, HUDTabButtons.Build, (int)BuildViews.Shipping);
             // Starts at 3 when no value is saved yet, then goes down by one each time this closes.
             DatabaseManager.SetInt("ShippingTutorialCountKey", DatabaseManager.GetInt("ShippingTutorialCountKey", defaultShippingDepotMenuShowCount) - 1);
         }
@@ -177,9 +177,9 @@ namespace Velvomex.Ohsheep.Tutorial
             if (enable) {
                 shownHouseFullWarning = true;
                 // Only the 30 s interval moves on here; later intervals stay as they are.
-                if(keepMakingChickenNotificationTime == keepMakingChickenNotificationTime1)
+                if(keepMakingSheepNotificationTime == keepMakingSheepNotificationTime1)
                 {
-                    keepMakingChickenNotificationTime = keepMakingChickenNotificationTime2;
+                    keepMakingSheepNotificationTime = keepMakingSheepNotificationTime2;
                 }
             }
         }
@@ -437,21 +437,21 @@ namespace Velvomex.Ohsheep.Tutorial
                 }
 
                 dif = Time.time - lastTapTime;
-                if (dif >= keepMakingChickenNotificationTime && canKeepMakingSheepNotification)
+                if (dif >= keepMakingSheepNotificationTime && canKeepMakingSheepNotification)
                 {
                     dif = Time.time - lastMakeSheepNotificationTime;
                     // With the 30 s or 60 s interval, the 60 s delay wins; with 180 s, the 60 s
                     // delay is already met, so reminders come about 60 s apart while the player
                     // stays idle.
-                    if (dif >= NotificationDelayTime || dif >= keepMakingChickenNotificationTime)
+                    if (dif >= NotificationDelayTime || dif >= keepMakingSheepNotificationTime)
                     {
                         if (!DatabaseManager.GetBool("CloningPodFilledTutorialCompletedKey", false))
                         {
                             EventManager.DoFireHatcheryFillNotificationEvent();
                             // Reminders on the first interval do not count toward the limit of 5.
-                            if (keepMakingChickenNotificationTime != keepMakingChickenNotificationTime1)
+                            if (keepMakingSheepNotificationTime != keepMakingSheepNotificationTime1)
                             {
-                                keepMakingChickenNotificationCount++;
+                                keepMakingSheepNotificationCount++;
                             }
                             lastMakeSheepNotificationTime = Time.time;
                         }
@@ -474,14 +474,14 @@ namespace Velvomex.Ohsheep.Tutorial
         private bool canFireKeepMakingSheepNotification()
         {
             bool result = false;
-            if (keepMakingChickenNotificationTime == keepMakingChickenNotificationTime1)
+            if (keepMakingSheepNotificationTime == keepMakingSheepNotificationTime1)
             {
                 result = true;
             }
             else
             {
                 result = gameController.isoController.houseIsoController.GetEmptySheepSlots() > 0;
-                result = result && keepMakingChickenNotificationCount <= 5;
+                result = result && keepMakingSheepNotificationCount <= 5;
                 result = result && (gameController.levelProgressionController.WoolLevel <= 1);
                 result = result && (gameController.prestigeController.prestigeCount <= 0);
             }
