@@ -214,11 +214,10 @@ namespace Velvomex.Ohsheep.Views
         }
 
         /// <summary>
-        /// The outline text and the saved colour are not used here; only the normal text changes.
+        /// The outline text is not used here; only the normal text changes.
         /// </summary>
         private void UpdateOutline(Text normalText, Text outlineText, string message, bool doTypeAnimation = true)
         {
-            Color normalColor = normalText.color;
             normalText.text = string.Empty;
 
             // Stops any typing still going, so two messages never type into the same text at once.
